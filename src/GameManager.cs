@@ -268,12 +268,13 @@ public class GameManager : MonoBehaviour {
 		overlayCanvas.SetActive(false);
 		
 		defeatText.text = text;
+		defeatMessage = text;
 		
 		gameOverAnimation.SetActive(true);
 		
 		yield return new WaitForSeconds(15f);
 		
-		
+		ShowDefeatScreen();
 	}
 
 	public void ShowDefeatScreen()

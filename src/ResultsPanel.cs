@@ -48,7 +48,7 @@ public class ResultsPanel : MonoBehaviour {
 	{
 		// Indexes 0 to 3 cover food, shelter, happiness and secrecy; after the fourth, the game
 		// moves on.
-		if(index < 3)
+		if(index < 4)
 		{
 			ShowNextResult();
 		}
@@ -110,11 +110,12 @@ public class ResultsPanel : MonoBehaviour {
 			startRatio = (float)town.happiness/100f;
 			currentTownValue = town.happiness;
 			break;
-		// Secrecy sets no start ratio or current value, so its bar starts from the ratio left by
-		// the previous stat and ends at change/100.
 		case 3:
 			gainedText = generalTextPool.secrecyGained;
 			lostText = generalTextPool.secrecyLost;
+			iconImage.sprite = iconSprites[3];
+			startRatio = (float)town.secrecy/100f;
+			currentTownValue = town.secrecy;
 			break;
 		}
 		

@@ -11,9 +11,14 @@ public class AudioTests
         Engine.Clear();
     }
 
+    private static AudioClip Clip(string name, float length = 1f)
+    {
+        return new AudioClip { name = name, length = length };
+    }
+
     private static AudioPair Pair(string key, params string[] clips)
     {
-        return new AudioPair { key = key, clips = clips.Select(c => new AudioClip { name = c, length = 1f }).ToList() };
+        return new AudioPair { key = key, clips = clips.Select(c => Clip(c)).ToList() };
     }
 
     // An inactive object whose components are set up, then activated, as a scene would wake it.
@@ -105,8 +110,8 @@ public class AudioTests
     [Fact]
     public void MusicManagerPlaysItsStingerThenItsLoop()
     {
-        AudioClip stinger = new AudioClip { name = "stinger", length = 1f };
-        AudioClip loop = new AudioClip { name = "loop", length = 2f };
+        AudioClip stinger = Clip("stinger");
+        AudioClip loop = Clip("loop", 2f);
         MusicManager music = Wake<MusicManager>(m => { m.stinger = stinger; m.loop = loop; });
         Assert.Same(stinger, music.source.clip);
         Assert.True(music.source.isPlaying);
@@ -120,7 +125,7 @@ public class AudioTests
     [Fact]
     public void MainLoopFaderWaitsForItsDelayThenFadesInOverAboutSevenSeconds()
     {
-        MainLoopFader fader = Wake<MainLoopFader>(f => { AudioSource s = f.GetComponent<AudioSource>(); s.volume = 0f; s.loop = true; s.clip = new AudioClip { name = "main" }; });
+        MainLoopFader fader = Wake<MainLoopFader>(f => { AudioSource s = f.GetComponent<AudioSource>(); s.volume = 0f; s.loop = true; s.clip = Clip("main"); });
         AudioSource source = fader.GetComponent<AudioSource>();
         Engine.RunFrames(33.9f);
         Assert.False(source.isPlaying);
@@ -135,8 +140,8 @@ public class AudioTests
     [Fact]
     public void StingerToLoopPlaysTheStingerThenLoopsAndFadesOutOnMouseExit()
     {
-        AudioClip stinger = new AudioClip { name = "stinger", length = 1f };
-        AudioClip loop = new AudioClip { name = "loop", length = 2f };
+        AudioClip stinger = Clip("stinger");
+        AudioClip loop = Clip("loop", 2f);
         AudioStingerToLoop music = Wake<AudioStingerToLoop>(m => { m.stinger = stinger; m.loop = loop; });
         AudioSource source = music.GetComponent<AudioSource>();
         music.StingerToLoop();
@@ -157,7 +162,7 @@ public class AudioTests
     [Fact]
     public void OneShotTestStartsItsThreeClipsTwoTenthsOfASecondApart()
     {
-        AudioClip[] clips = "abc".Select(c => new AudioClip { name = c.ToString(), length = 1f }).ToArray();
+        AudioClip[] clips = { Clip("a"), Clip("b"), Clip("c") };
         OneShotTest test = Wake<OneShotTest>(t => { t.source = t.GetComponent<AudioSource>(); t.ac = clips[0]; t.ac2 = clips[1]; t.ac3 = clips[2]; });
         Assert.Equal("sound: a", Sounds(() => Engine.RunFrames(0.02f)).Trim());
         Assert.Equal("", Sounds(() => Engine.RunFrames(0.15f)));

@@ -40,14 +40,8 @@ namespace UnityEngine
         {
             Clear();
             loading = true;
-            try
-            {
-                sceneBuilder(scene);
-            }
-            finally
-            {
-                loading = false;
-            }
+            sceneBuilder(scene);
+            loading = false;
             foreach (GameObject root in roots.ToArray())
             {
                 if (root.activeSelf) root.Propagate(true);

@@ -18,20 +18,13 @@ namespace UnityEngine
             return o is not null && !o.destroyed;
         }
 
+        // Only game objects are destroyed here.
         public static void Destroy(Object o)
         {
-            if (o is GameObject go)
-            {
-                if (go.activeInHierarchy) go.Propagate(false);
-                go.Detach();
-                go.MarkDestroyed();
-            }
-            else if (o is Component c)
-            {
-                Engine.StopCoroutines(c, null);
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-            }
+            GameObject go = (GameObject)o;
+            if (go.activeInHierarchy) go.Propagate(false);
+            go.Detach();
+            go.MarkDestroyed();
         }
     }
 

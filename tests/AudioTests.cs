@@ -33,7 +33,8 @@ public class AudioTests
         return behaviour;
     }
 
-    private static string Sounds(Action play)
+    // What the stand-in's audio sources print while play runs.
+    internal static string Sounds(Action play)
     {
         TextWriter console = Console.Out;
         StringWriter sounds = new StringWriter();

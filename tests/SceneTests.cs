@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -86,24 +85,14 @@ public class SceneTests
     {
         Click("Start", "CloseTutorial");
         Game.familyDataList[0].isDevastated = true;
-        TextWriter console = Console.Out;
-        StringWriter sounds = new StringWriter();
-        Console.SetOut(sounds);
-        try
-        {
-            Click("Family1");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        string sounds = AudioTests.Sounds(() => Click("Family1"));
 
         Assert.True(Shows("FamilyPanel"));
         Assert.Equal("Ashdown Family", Text("FamilyName"));
         Assert.Equal("Maren Ashdown", Text("Leader"));
         Assert.Equal("Action: None", Text("Action", "FamilyPanel"));
         Assert.Contains(Field<SacrificeData>(Game, "lastSacrifice").name, Text("Dialogue"));
-        Assert.Contains("sound: GEM_AshdownStinger", sounds.ToString());
+        Assert.Contains("sound: GEM_AshdownStinger", sounds);
     }
 
     [Fact]

@@ -328,6 +328,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void SelectSacrifice(int sacrificeID)
 	{
+		if(animStarted) return;
 		//Sacrifice ID is +1 from the list number, so remove 1
 		SacrificeData sd = sacrificeDataList[sacrificeID-1];
 

@@ -7,10 +7,12 @@ public class AudioStingerToLoop : MonoBehaviour
     public AudioClip stinger;
     public AudioClip loop;
     private AudioSource audioSource;
+    private float volume;
 
     private void Awake()
     {
         audioSource = GetComponent<AudioSource>();
+        volume = audioSource.volume;
     }
 
     public void StingerToLoop()
@@ -19,6 +21,7 @@ public class AudioStingerToLoop : MonoBehaviour
         // calls from running two sequences at once.
         StopCoroutine("Play");
         StopCoroutine("FadeOut");
+        audioSource.volume = volume;
         StartCoroutine("Play");
     }
 

@@ -18,6 +18,7 @@ public class MusicManager : MonoBehaviour {
 		if(!source) source = GetComponent<AudioSource>();
 
 		source.clip = stinger;
+		source.loop = false;
 		source.Play ();
 
 		StartCoroutine (WaitForStingerFinish());

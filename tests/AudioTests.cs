@@ -121,6 +121,12 @@ public class AudioTests
         Assert.Same(loop, music.source.clip);
         Engine.RunFrames(5f);
         Assert.True(music.source.isPlaying);
+
+        music.gameObject.SetActive(false);
+        music.gameObject.SetActive(true);
+        Assert.Same(stinger, music.source.clip);
+        Engine.RunFrames(1.1f);
+        Assert.Same(loop, music.source.clip);
     }
 
     [Fact]
@@ -158,6 +164,10 @@ public class AudioTests
         Assert.InRange(source.volume, 0.1f, 0.9f);
         Engine.RunFrames(0.3f);
         Assert.Equal(0f, source.volume);
+
+        music.StingerToLoop();
+        Engine.RunFrames(0.1f);
+        Assert.Equal(1f, source.volume);
     }
 
     [Fact]

@@ -169,10 +169,11 @@ public class SceneTests
         string villager = Text("Name", "Sacrifice2").Split(' ')[0];
 
         Assert.True(Host.Click("Sacrifice2"));
-        int[] chosen = { Town.food, Town.shelter, Town.happiness, Town.secrecy, Town.population, Game.familyDataList[1].happiness };
+        Func<int[]> stats = () => new[] { Town.food, Town.shelter, Town.happiness, Town.secrecy, Town.population, Game.familyDataList[1].happiness };
+        int[] chosen = stats();
         Engine.RunFrames(0.5f);
         Assert.True(Host.Click("Sacrifice2"));
-        Assert.Equal(chosen, new[] { Town.food, Town.shelter, Town.happiness, Town.secrecy, Town.population, Game.familyDataList[1].happiness });
+        Assert.Equal(chosen, stats());
         Engine.RunFrames(1.6f);
         Assert.True(Shows("SacrificeAnimation"));
         Host.Settle();

@@ -17,9 +17,7 @@ public class TownDecayData : ScriptableObject
 
     public int[] CalculateTownDecay()
     {
-        int[] temp = new int[] { foodDecay + Random.Range(0, decayVariance), shelterDecay + Random.Range(0, decayVariance),
+        return new int[] { foodDecay + Random.Range(0, decayVariance), shelterDecay + Random.Range(0, decayVariance),
              happinessDecay + Random.Range(0, decayVariance), secrecyDecay + Random.Range(0, decayVariance)};
-        
-        return temp;
     }
 }

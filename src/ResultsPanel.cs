@@ -93,28 +93,28 @@ public class ResultsPanel : MonoBehaviour {
 			lostText = generalTextPool.foodLost;
 			iconImage.sprite = iconSprites[0];
 			// Stats are read on a 0 to 100 scale; for example, food 60 fills the bar to 0.6.
-			startRatio = (float)town.food/100f;
+			startRatio = town.food/100f;
 			currentTownValue = town.food;
 			break;
 		case 1:
 			gainedText = generalTextPool.shelterGained;
 			lostText = generalTextPool.shelterLost;
 			iconImage.sprite = iconSprites[1];
-			startRatio = (float)town.shelter/100f;
+			startRatio = town.shelter/100f;
 			currentTownValue = town.shelter;
 			break;
 		case 2:
 			gainedText = generalTextPool.happinessGained;
 			lostText = generalTextPool.happinessLost;
 			iconImage.sprite = iconSprites[2];
-			startRatio = (float)town.happiness/100f;
+			startRatio = town.happiness/100f;
 			currentTownValue = town.happiness;
 			break;
 		case 3:
 			gainedText = generalTextPool.secrecyGained;
 			lostText = generalTextPool.secrecyLost;
 			iconImage.sprite = iconSprites[3];
-			startRatio = (float)town.secrecy/100f;
+			startRatio = town.secrecy/100f;
 			currentTownValue = town.secrecy;
 			break;
 		}

@@ -403,11 +403,11 @@ public class GameManager : MonoBehaviour {
 
 	public void ShowCredits()
 	{
-		creditsPanel.gameObject.SetActive(true);
+		creditsPanel.SetActive(true);
 	}
 	public void CloseCredits()
 	{
-		creditsPanel.gameObject.SetActive(false);
+		creditsPanel.SetActive(false);
 	}
 
 	private IEnumerator WaitUntilAnimFinished()

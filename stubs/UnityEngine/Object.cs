@@ -51,11 +51,6 @@ namespace UnityEngine
             Engine.roots.Add(this);
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public GameObject parent
         {
             get { return parentObject; }
